@@ -50,8 +50,9 @@ public class getWater : MonoBehaviour
             }
         }
 
-        // Once full, the pump and prompt shut off even if the button is still held.
-        if (gameManager.GetComponent<moneyCount>().water >= gameManager.GetComponent<moneyCount>().maxWater)
+        // Once full (within the same margin), the pump and prompt shut off even if the button is
+        // still held.
+        if (gameManager.GetComponent<moneyCount>().water > gameManager.GetComponent<moneyCount>().maxWater - 0.015)
         {
             handle.SetBool("spin", false);
             bucket.SetBool("down", false);

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class recycler : MonoBehaviour
+{
+    public bool stickUnlock, fiberUnlock, coinUnlock;
+}
