@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -18,6 +19,13 @@ public abstract class EngineTest
         var player = new GameObject("player") { tag = "Player" };
         player.AddComponent<BoxCollider>();
         return player;
+    }
+
+    protected static GameObject Selected => EventSystem.current.currentSelectedGameObject;
+
+    protected static void Events()
+    {
+        new GameObject("EventSystem").AddComponent<EventSystem>();
     }
 
     protected static void Press(string button)
