@@ -26,8 +26,7 @@ namespace UnityEngine
         /// <summary>Back to an empty world: objects, time, input, contacts, scenes, saved preferences.</summary>
         public static void Reset()
         {
-            foreach (var go in objects) Mark(go);
-            objects.Clear(); coroutines.Clear(); destroys.Clear(); contacts.Clear();
+            UnloadScene();
             frameCount = 0; time = 0;
             Time.timeScale = 1; Time.deltaTime = 0; Time.unscaledDeltaTime = 0;
             Input.Reset();
@@ -245,7 +244,7 @@ namespace UnityEngine
 
         internal static void UnloadScene()
         {
-            foreach (var go in objects) Mark(go);
+            foreach (var go in objects.ToList()) Mark(go);
             objects.Clear(); coroutines.Clear(); destroys.Clear(); contacts.Clear();
         }
 

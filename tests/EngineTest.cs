@@ -28,6 +28,30 @@ public abstract class EngineTest
         new GameObject("EventSystem").AddComponent<EventSystem>();
     }
 
+    protected static GameObject[] Objects(int count)
+    {
+        var objects = new GameObject[count];
+        for (int i = 0; i < count; i++)
+        {
+            objects[i] = new GameObject("object" + i);
+            objects[i].SetActive(false);
+        }
+        return objects;
+    }
+
+    /// <summary>Runs frames of dt until the condition holds, and gives the seconds that took.</summary>
+    protected static float Until(System.Func<bool> condition, float limit, float dt = 0.1f)
+    {
+        float elapsed = 0;
+        while (!condition())
+        {
+            Assert.True(elapsed < limit, "not within " + limit + " s");
+            Engine.Frame(dt);
+            elapsed += dt;
+        }
+        return elapsed;
+    }
+
     protected static void Press(string button)
     {
         Input.SetButton(button, true);
