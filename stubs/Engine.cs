@@ -62,9 +62,19 @@ namespace UnityEngine
                 foreach (var c in go.components) c.loaded = true;
                 Refresh(go);
             }
-            foreach (var b in Scripts()) Call(b, "Start", b2 => !b2.started, b2 => b2.started = true);
+            foreach (var b in Scripts())
+            {
+                if (Live(b) && !b.started)
+                {
+                    b.started = true;
+                    Send(b, "Start");
+                }
+            }
             Triggers();
-            foreach (var b in Scripts()) Call(b, "Update", b2 => b2.started, null);
+            foreach (var b in Scripts())
+            {
+                if (Live(b) && b.started) Send(b, "Update");
+            }
 
             foreach (var c in coroutines.ToList())
             {
@@ -91,11 +101,9 @@ namespace UnityEngine
             return objects.ToList().SelectMany(go => go.components.OfType<MonoBehaviour>().ToList());
         }
 
-        static void Call(MonoBehaviour b, string message, Func<MonoBehaviour, bool> when, Action<MonoBehaviour> before)
+        static bool Live(MonoBehaviour b)
         {
-            if (b.destroyed || !b.enabled || !b.gameObject.activeInHierarchy || !when(b)) return;
-            before?.Invoke(b);
-            Send(b, message);
+            return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
         }
 
         /// <summary>Sends a message to a script if it has that method, logging what it throws, as the engine does.</summary>
