@@ -299,6 +299,12 @@ public class MonsterTests : EngineTest
         Engine.Run(0.2f);
         Assert.True(walker.isRunning);
 
+        slow.shadowMonsterController.followPlayer = false;
+        Engine.Enter(player.GetComponent<BoxCollider>(), range);
+        Engine.Run(0.5f);
+        Engine.Exit(player.GetComponent<BoxCollider>(), range);
+        Assert.Equal(10, walker.speed);
+
         walker.isDead = true;
         float x = player.transform.position.x;
         Engine.Run(1f);
