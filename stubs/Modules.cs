@@ -53,13 +53,12 @@ namespace UnityEngine.UI
         public Sprite sprite;
         public Color color = Color.white;
         public CanvasRenderer canvasRenderer { get; } = new CanvasRenderer();
-        // The last cross-fade asked for: its target alpha and duration.
-        public float crossFadeAlpha = -1, crossFadeDuration;
+        // The target alpha of the last cross-fade asked for.
+        public float crossFadeAlpha = -1;
 
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
         {
             crossFadeAlpha = alpha;
-            crossFadeDuration = duration;
         }
     }
 
