@@ -112,6 +112,7 @@ public class mainMenu : MonoBehaviour
 
     public void RetryGame()
     {
+        pauseGame.gameResume();
         retryButtonAudio.PlayOneShot(clickSFX, 0.6F);
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }

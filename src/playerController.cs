@@ -17,7 +17,7 @@ public class playerController : MonoBehaviour
             return;
         }
 
-        // Speed is only changed when running starts or stops, so a slow-down keeps its effect.
+        // Set every frame while Run is held and not slowed down; reset once when running stops.
         if (Input.GetButton("Run") && !beingSlowedDown)
         {
             isRunning = true;

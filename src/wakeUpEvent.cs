@@ -268,7 +268,6 @@ public class wakeUpEvent : MonoBehaviour
         uiHotBar.SetActive(true);
 
         vCam.m_Follow = defaultFollow;
-        vcamTransform.transform.Rotate(15, 0, 0);
 
         player.GetComponent<playerController>().enabled = true;
         vcamRotationScript.GetComponent<CameraRotationScript>().enabled = true;

@@ -81,7 +81,6 @@ public class IntroTests : EngineTest
         PlayerPrefs.SetInt("canSkipTutorial1", 1);
         var wake = WakeUp();
         var defaultFollow = wake.vCam.m_Follow;
-        wake.vCam.transform.Rotate(-15, 0, 0);
         Engine.Frame();
         Assert.True(wake.skipTutoText.activeSelf);
 

@@ -103,9 +103,15 @@ public class MenuTests : EngineTest
         SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
         var menu = Menu();
         var audio = menu.retryButtonAudio;
+        menu.pauseGame.playerController = Player().AddComponent<playerController>();
+        menu.pauseGame.pausePanel = new GameObject("pausePanel");
+        Engine.Frame();
+        Press("Start");
+        Assert.Equal(0, Time.timeScale);
         menu.RetryGame();
         Assert.Equal((menu.clickSFX, 0.6f, 1f), Assert.Single(audio.played));
         Assert.Equal("farm", loaded);
+        Assert.Equal(1, Time.timeScale);
     }
 
     static MainMenuSelectScheme SchemePanel()
