@@ -81,10 +81,10 @@ public class candleMonster : MonoBehaviour
             played2 = false;
         }
 
-        if (timer <= 0f && timer >= -0.9f)
+        if (!played3 && timer <= 0f && timer >= -0.9f)
         {
-            // Subtracting 55 moves the timer out of the 0..-0.9 window, so the spawn fires once
-            // per crossing rather than every frame.
+            // Subtracting 55 moves the timer out of the 0..-0.9 window, and played3 holds until the
+            // shadow relights the candles, so the timer rising back through it summons nothing.
             timer -= 55f;
             candleLight1.SetActive(false);
             smokePart1.SetActive(true);

@@ -25,6 +25,8 @@ public class safeZone : MonoBehaviour
     {
         if (other.CompareTag("Player"))
         {
+            // A leaveHouse still pending from a quick exit would put the opaque materials back.
+            StopAllCoroutines();
             enemy.GetComponent<enemyController>().followPlayer = false;
             wendigo.GetComponent<wendigoController>().followPlayer = false;
 

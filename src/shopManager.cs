@@ -860,8 +860,11 @@ public class shopManager : MonoBehaviour
     IEnumerator isOpenActive()
     {
         yield return new WaitForSeconds (.2f);
-        isOpen = true;
-        canUse = true;
+        // A CloseShop within the 0.2 s has cleared showShop, and isOpenDeactive gives canUse back.
+        if(showShop == true){
+            isOpen = true;
+            canUse = true;
+        }
     }
 
     public void CloseShop(){

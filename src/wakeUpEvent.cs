@@ -7,7 +7,8 @@ using UnityEngine.InputSystem;
 
 /// <summary>
 /// Wake-up sequence driven by phaseNum: 0, then 2, 3 and 4. GetButton is true on every held frame,
-/// so canSkip is cleared at each step to make one hold advance only one phase.
+/// so canSkip is cleared at each step, and phases 2 and 3 take a fresh press, to make one hold
+/// advance only one phase.
 /// </summary>
 public class wakeUpEvent : MonoBehaviour
 {
@@ -68,7 +69,7 @@ public class wakeUpEvent : MonoBehaviour
         {
             skipTutoText.SetActive(true);
 
-            // Skipping uses a fresh Start press, while the phases below accept a held Interact.
+            // Skipping uses a fresh Start press, while getting up below accepts a held Interact.
             if (Input.GetButtonDown("Start") || (Gamepad.current != null && Gamepad.current.startButton.wasPressedThisFrame))
             {
                 canSkipTuto = 0;
@@ -110,7 +111,7 @@ public class wakeUpEvent : MonoBehaviour
             }
         }
 
-        if (Input.GetButton("Interact") || (Gamepad.current != null && Gamepad.current.buttonSouth.isPressed))
+        if (Input.GetButtonDown("Interact") || (Gamepad.current != null && Gamepad.current.buttonSouth.wasPressedThisFrame))
         {
             if (phaseNum == 2)
             {
@@ -136,7 +137,7 @@ public class wakeUpEvent : MonoBehaviour
             }
         }
 
-        if (Input.GetButton("Interact") || (Gamepad.current != null && Gamepad.current.buttonSouth.isPressed))
+        if (Input.GetButtonDown("Interact") || (Gamepad.current != null && Gamepad.current.buttonSouth.wasPressedThisFrame))
         {
             if (phaseNum == 3)
             {

@@ -29,6 +29,7 @@ public class wendigoController : MonoBehaviour
     public lightCycle lightCycle;
     float defaultRadius;
     bool actived;
+    bool transforming;
     public GameObject retryFirstButton;
 
 
@@ -42,10 +43,11 @@ public class wendigoController : MonoBehaviour
 
     void Update()
     {
-        // Idle/walk cycle, paused while canKill is set. timeToIdle counts down, then the deer
-        // stands while timeToWalk counts down, then walking resumes and both reset.
+        // Idle/walk cycle, paused while the deer transforms or canKill is set. timeToIdle counts
+        // down, then the deer stands while timeToWalk counts down, then walking resumes and both
+        // reset.
         timeToIdle -= Time.deltaTime;
-        if (timeToIdle <= 0f && canKill == false)
+        if (timeToIdle <= 0f && canKill == false && !transforming)
         {
             deerWalkSound.Pause();
             animDeer.SetBool("idle", true);
@@ -53,7 +55,7 @@ public class wendigoController : MonoBehaviour
             timeToWalk -= Time.deltaTime;
         }
 
-        if (timeToWalk <= 0f && canKill == false)
+        if (timeToWalk <= 0f && canKill == false && !transforming)
         {
             deerWalkSound.Play();
             agent.speed = deerSpeed;
@@ -90,11 +92,14 @@ public class wendigoController : MonoBehaviour
         if (followPlayer && alreadyAttack == false)
         {
             // remainingDistance is to the player here, so the bite starts within 1.5 units and
-            // repeats until alreadyAttack is set.
+            // plays again each time it ends, until alreadyAttack is set.
             if (agent.remainingDistance < 1.5f)
             {
                 animWendigo.SetBool("attack", true);
-                biteSound.Play();
+                if (!biteSound.isPlaying)
+                {
+                    biteSound.Play();
+                }
             }
         }
 
@@ -111,12 +116,13 @@ public class wendigoController : MonoBehaviour
 
     private void OnTriggerStay(Collider other)
     {
-        // Stay fires every physics step, so this branch repeats until transformWendigo turns the
-        // sphere off 0.4 s later.
-        if (!canKill)
+        // Stay fires every physics step, so transforming keeps this branch to one start until
+        // startMoving sets canKill.
+        if (!canKill && !transforming)
         {
             if (other.CompareTag("Player"))
             {
+                transforming = true;
                 StartCoroutine(transformWendigo());
                 agent.speed = 0f;
                 animDeer.SetTrigger("transform");
@@ -173,6 +179,7 @@ public class wendigoController : MonoBehaviour
         yield return new WaitForSeconds(1f);
         agent.speed = wendigoSpeed;
         canKill = true;
+        transforming = false;
         runStepsSound.SetActive(true);
         StartCoroutine(backToDeer());
         chaseSound.SetActive(true);

@@ -262,6 +262,16 @@ public class MonsterTests : EngineTest
     }
 
     [Fact]
+    public void the_candle_timer_rising_back_through_zero_summons_no_second_shadow()
+    {
+        var candles = Candles(Player(), out var shadow);
+        shadow.runHide = false; // no hide timer, so nothing relights the candles
+        candles.timer = -0.5f;
+        Engine.Run(100f, 0.1f);
+        Assert.InRange(candles.timer, 4, 5);
+    }
+
+    [Fact]
     public void the_shadow_slows_the_player_in_range_and_sprinting_returns_later()
     {
         var player = Player();
