@@ -56,7 +56,7 @@ public class mainMenu : MonoBehaviour
             // Each pass lowers volume once and re-arms the flag while volume is above 0, so from
             // 1.0 it takes about five 0.2 s steps. Each pass also starts another nextScene, and
             // the first one loads 2 s after Play.
-            StartCoroutine(lowearVolume());
+            StartCoroutine(lowerVolume());
             StartCoroutine(nextScene());
             soundFadeOut = false;
         }
@@ -118,7 +118,7 @@ public class mainMenu : MonoBehaviour
     }
     
     //SOUND FADE OUT
-    IEnumerator lowearVolume()
+    IEnumerator lowerVolume()
     {
         yield return new WaitForSeconds(0.2f); 
 
