@@ -14,8 +14,8 @@ public class candleMonster : MonoBehaviour
     public Animator shadowMonsterAnim, shadowBedAnim, shadowSound;
     public bool insideHouse, timeWorking, restartCandle;
     public float timer;
-    public const float minFloatValue = -60f;
-    public const float maxFloatValue = 100f;
+    public const float minTimer = -60f;
+    public const float maxTimer = 100f;
     bool played1 = false;
     bool played2 = false;
     bool played3 = false;
@@ -43,7 +43,7 @@ public class candleMonster : MonoBehaviour
                 timer += 0.6f * Time.deltaTime;
             }
         }
-        timer = Mathf.Clamp(timer, minFloatValue, maxFloatValue);
+        timer = Mathf.Clamp(timer, minTimer, maxTimer);
 
         // Each played flag lets its sound play once per crossing. The flag resets once the timer
         // rises back above that threshold.

@@ -69,8 +69,8 @@ public class shadowMonsterController : MonoBehaviour
     {
         yield return new WaitForSeconds(5f);
         transform.position = originalPos;
-        // 100 is the timer's maximum, so all candles read as lit again.
-        this.candleMonster.GetComponent<candleMonster>().timer = 100;
+        // At the timer's maximum all candles read as lit again.
+        this.candleMonster.GetComponent<candleMonster>().timer = candleMonster.maxTimer;
         this.candleMonster.GetComponent<candleMonster>().restartCandle = true;
         agent.speed = defaultSpeed;
         circleShadowObj.SetActive(false);
