@@ -22,8 +22,8 @@ public class screamerPercentageAtEnter : MonoBehaviour
     /// The timer is clamped to [-1, 600]. It stops just below zero while waiting, and a start value
     /// above 600 is cut to 600 on the first frame.
     /// </summary>
-    private float floatMin = -1f; // Minimum value
-    private float floatMax = 600f; // Maximum value
+    private float minTimer = -1f;
+    private float maxTimer = 600f;
 
     private float defaultTimer;
     private Transform defaultFollowObj;
@@ -40,7 +40,7 @@ public class screamerPercentageAtEnter : MonoBehaviour
     void Update()
     {
         timer -= Time.deltaTime;
-        timer = Mathf.Clamp(timer, floatMin, floatMax);
+        timer = Mathf.Clamp(timer, minTimer, maxTimer);
     }
 
     void OnTriggerEnter(Collider other)
