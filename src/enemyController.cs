@@ -13,8 +13,8 @@ public class enemyController : MonoBehaviour
 {
     public AudioSource attackSource;
     public Animator waypoint1, waypoint2;
-    const float hideThreshold1 = -60f;
-    const float hideThreshold2 = 60f;
+    const float minX = -60f;
+    const float maxX = 60f;
     public Transform player;
     public bool followPlayer, goHome;
     public GameObject[] waypoints;
@@ -74,14 +74,13 @@ public class enemyController : MonoBehaviour
 
         // Leaving the x range -60..60 deactivates this object, so Update stops and this block runs
         // once per exit. Control then passes to loop1.
-        if (this.transform.position.x < hideThreshold1 || this.transform.position.x > hideThreshold2)
+        if (this.transform.position.x < minX || this.transform.position.x > maxX)
         {
             goHome = false;
             this.gameObject.SetActive(false);
             waypoint1.SetBool("leave", false);
             waypoint2.SetBool("leave", false);
             loop1Item.SetActive(true);
-            this.loop1.GetComponent<loop1>();
             this.loop1.StartLoop1();
         }
 
