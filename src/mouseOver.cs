@@ -21,7 +21,7 @@ public class mouseOver : MonoBehaviour, IPointerClickHandler
     public void Selected()
     {
         // Both this object and bigIcon need an Image component.
-        bigIcon.GetComponent<UnityEngine.UI.Image>().sprite = this.GetComponent<UnityEngine.UI.Image>().sprite;
+        bigIcon.GetComponent<Image>().sprite = this.GetComponent<Image>().sprite;
         bigIcon.SetActive(true);
         itemName.text = textBoxItemName ?? ""; //Con esto prevenimos que la variable venga null y que por consecuencia no se me despliegue
         itemDescription.text = textBoxItemDescription ?? ""; //El "" lo decimos si la variable esta vacía va a reemplazar los campos con un string vacío.
@@ -34,7 +34,7 @@ public class mouseOver : MonoBehaviour, IPointerClickHandler
         bandejaPlay.Play("bandejaMov3");
     }
 
-    public void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
+    public void OnPointerClick(PointerEventData eventData)
     {
         // Only the amount text is rebuilt on click, so a changed numberLevel shows without running
         // Selected again.
