@@ -236,8 +236,7 @@ public class shopManager : MonoBehaviour
             textCostOfLanterns.text = "" + costOfLanterns;
 
             // Oil amount is rounded up for the button's level readout, so 0.2 shows as 1.
-            int a = Mathf.CeilToInt(oilBar.GetComponent<oilBar>().oilAmount);
-            buttonOil.GetComponent<mouseOver>().numberLevel = a;
+            buttonOil.GetComponent<mouseOver>().numberLevel = Mathf.CeilToInt(oilBar.GetComponent<oilBar>().oilAmount);
 
             // Seed buttons show the stock held in moneyCount, so the display follows that count
             // whatever changes it.

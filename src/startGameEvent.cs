@@ -90,9 +90,8 @@ public class startGameEvent : MonoBehaviour
     IEnumerator monsterLeaveSound()
     {
         //Random timer solo para el sonido
-        float x = Random.Range(4, 7);
         // Integer Random.Range excludes the max, so this waits a whole 4, 5 or 6 seconds.
-        yield return new WaitForSeconds(x);
+        yield return new WaitForSeconds(Random.Range(4, 7));
         monsterLeave.Play();
     }
 
