@@ -98,7 +98,7 @@ public class wakeUpEvent : MonoBehaviour
                     vCam.m_Follow = newFollow;
                     // Tilts the camera 15 degrees while following newFollow. startPlaying applies
                     // the opposite rotation.
-                    vcamTransform.transform.Rotate(-15, 0, 0);
+                    vcamTransform.Rotate(-15, 0, 0);
 
                     StartCoroutine(fade());
                     source.PlayOneShot(getUp);
@@ -214,7 +214,7 @@ public class wakeUpEvent : MonoBehaviour
         uiHotBar.SetActive(true);
 
         vCam.m_Follow = defaultFollow;
-        vcamTransform.transform.Rotate(15, 0, 0);
+        vcamTransform.Rotate(15, 0, 0);
 
         player.GetComponent<playerController>().enabled = true;
         vcamRotationScript.GetComponent<CameraRotationScript>().enabled = true;
