@@ -65,7 +65,7 @@ public class MainMenuSelectScheme : MonoBehaviour
         }
         else
         {
-            // If there is no saved option, set the first option option by default
+            // If there is no saved option, set the first option by default
             SetSelectedOption(0);
         }
     }
